@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class Iceberg : MonoBehaviour {
+
+	public GameObject snowPrefab;
+	public Vector3 direction;
+	// Use this for initialization
+	void Start () {
+		direction.z = GameManager.instance.waterSpeed;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		//Move
+		transform.position += direction * Time.deltaTime;
+
+		//Detect Collision
+		foreach(GameObject obstacle in GameObject.FindGameObjectsWithTag("ShipCollider"))
+		{
+			// The iceberg is destroyed on first contact, but the loop still applies damage for
+			// each overlapping ship collider this frame.
+			if(obstacle.collider.bounds.Intersects(collider.bounds))
+			{
+				Instantiate(snowPrefab, transform.position, Quaternion.identity);
+				Destroy(gameObject);
+				GameManager.instance.life -= GameManager.instance.icebergDamage;
+				GamePlayState.ship.shake = 3;
+			}
+		}
+	}
+}
