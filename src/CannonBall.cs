@@ -31,8 +31,7 @@ public class CannonBall : MonoBehaviour {
 			{
 				if(obstacle.collider.bounds.Intersects(collider.bounds))
 				{
-					// Each overlapping ship collider deals damage again in the same frame, because
-					// Destroy only takes effect at the end of the frame.
+					// Used up by its first hit, though Destroy only takes effect at the end of the frame.
 					GameManager.instance.life -= GameManager.instance.cannonDamage;
 					GamePlayState.ship.shake = 3;
 
@@ -40,6 +39,7 @@ public class CannonBall : MonoBehaviour {
 						Instantiate(hitExplosion, transform.position + Vector3.up, Quaternion.identity);
 
 					Destroy(gameObject);
+					break;
 				}
 			}
 		}

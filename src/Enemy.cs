@@ -77,9 +77,8 @@ public class Enemy : MonoBehaviour {
 		// A zero vector marks "no target yet", so a spot at the world origin can never be chosen.
 		if(nextPosition.sqrMagnitude == 0)
 		{
-			// Needs at least one object tagged EnemyLocation, or indexing fails; Random.value can
-			// reach 1, which would index one past the end.
-			nextPosition = movePositions[Mathf.FloorToInt(Random.value * movePositions.Length)].transform.position;
+			// Needs at least one object tagged EnemyLocation, or indexing fails.
+			nextPosition = movePositions[Random.Range(0, movePositions.Length)].transform.position;
 		}
 
 		Vector3 dir = nextPosition - transform.position;

@@ -158,9 +158,9 @@ public class GamePlayState : GameState {
 					}
 
 					// Takes or leaves a seat only if the other player is not already on it.
-					if(player2.isSitting == false || (player == player1 && player2.isSitting && player2.chair != trigger))
+					if(player == player1 && (player2.isSitting == false || player2.chair != trigger))
 						player.sit(trigger);
-					else if(player1.isSitting == false || (player == player2 && player1.isSitting && player1.chair != trigger))
+					else if(player == player2 && (player1.isSitting == false || player1.chair != trigger))
 						player.sit(trigger);
 				}
 			}
@@ -315,10 +315,9 @@ public class GamePlayState : GameState {
 			// Next spawn in 1 to 4 seconds at the defaults.
 			spawnTimer = GameManager.instance.spawnMinTime + Random.value * (GameManager.instance.spawnMaxTime - GameManager.instance.spawnMinTime);
 
-			// Needs at least one spawn location and prefab; Random.value can reach 1, which would
-			// index one past the end.
-			GameObject spawnLocation = spawnLocations[Mathf.FloorToInt(Random.value * spawnLocations.Length)];
-			GameObject prefab = obstaclePrefabs[Mathf.FloorToInt(Random.value * obstaclePrefabs.Length)];
+			// Needs at least one spawn location and prefab.
+			GameObject spawnLocation = spawnLocations[Random.Range(0, spawnLocations.Length)];
+			GameObject prefab = obstaclePrefabs[Random.Range(0, obstaclePrefabs.Length)];
 
 			Instantiate(prefab, spawnLocation.transform.position, prefab.transform.rotation);
 		}

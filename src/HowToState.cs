@@ -14,7 +14,7 @@ public class HowToState : GameState {
 
 		image = GameObject.Find("Image1").transform;
 
-		fade = GameObject.Find("fade");
+		fade = GameObject.Find("Fade");
 		// Prints the fade object's name to the log.
 		print(fade.name);
 

@@ -17,14 +17,15 @@ public class Iceberg : MonoBehaviour {
 		//Detect Collision
 		foreach(GameObject obstacle in GameObject.FindGameObjectsWithTag("ShipCollider"))
 		{
-			// The iceberg is destroyed on first contact, but the loop still applies damage for
-			// each overlapping ship collider this frame.
+			// The iceberg is used up by its first contact; Destroy only takes effect at the end of
+			// the frame.
 			if(obstacle.collider.bounds.Intersects(collider.bounds))
 			{
 				Instantiate(snowPrefab, transform.position, Quaternion.identity);
 				Destroy(gameObject);
 				GameManager.instance.life -= GameManager.instance.icebergDamage;
 				GamePlayState.ship.shake = 3;
+				break;
 			}
 		}
 	}

@@ -212,5 +212,11 @@ namespace UnityEngine
 
 		// 0..1; the cast to float can round up to 1, which the engine's value can reach too.
 		public static float value { get { return (float)generator.NextDouble(); } }
+
+		// min included, max left out.
+		public static int Range(int min, int max)
+		{
+			return generator.Next(min, max);
+		}
 	}
 }
