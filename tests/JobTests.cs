@@ -270,6 +270,7 @@ public class JobTests
 	[Fact]
 	public void Music_plays_the_intro_then_loops()
 	{
+		Game.Round();
 		AudioSource music = Game.Manager.GetComponent<AudioSource>();
 		for(int i = 0; i < 400 && music.clip.name == "intro"; i++)
 			Program.Play(1);
