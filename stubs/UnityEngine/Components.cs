@@ -25,10 +25,11 @@ namespace UnityEngine
 	{
 		public void Move(Vector3 motion)
 		{
+			List<Collider> solids = GameObject.Live().Select(g => g.GetComponent<Collider>()).Where(c => c && c != this && !c.isTrigger).ToList();
 			foreach(Vector3 step in new[] { new Vector3(motion.x, 0, 0), new Vector3(0, motion.y, 0), new Vector3(0, 0, motion.z) })
 			{
 				transform.position += step;
-				foreach(Collider c in GameObject.Live().Select(g => g.GetComponent<Collider>()).Where(c => c && c != this && !c.isTrigger))
+				foreach(Collider c in solids)
 				{
 					Vector3 toward = c.transform.position - transform.position;
 					if(bounds.Intersects(c.bounds) && step.x * toward.x + step.y * toward.y + step.z * toward.z > 0)
