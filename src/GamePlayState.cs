@@ -78,9 +78,9 @@ public class GamePlayState : GameState {
 
 		scoreText.text = string.Format("Score: {0}", Mathf.FloorToInt(GameManager.instance.score));
 
-		lifeText.text = string.Format("Life: ");
+		lifeText.text = string.Format("Life: {0}", Mathf.FloorToInt(GameManager.instance.life));
 
-		fuelText.text = string.Format("Fuel: ");
+		fuelText.text = string.Format("Fuel: {0}", Mathf.FloorToInt(GameManager.instance.fuel));
 
 		waterAnim += Time.deltaTime * 20;
 		water.renderer.sharedMaterial.SetVector("WaveSpeed", new Vector4(0,30,-8,30.5f));

@@ -60,6 +60,8 @@ public class JobTests
 		Assert.Equal(100, Game.Manager.life);
 		Program.Play(60);
 		Assert.Equal("Score: 10", Game.Find("Score").GetComponent<TextMesh>().text);
+		Assert.Equal("Life: 100", Game.Find("Life").GetComponent<TextMesh>().text);
+		Assert.Equal("Fuel: 98", Game.Find("Fuel").GetComponent<TextMesh>().text);
 		Assert.Equal(100 - 61 / 60f, Game.Manager.fuel, 2);
 		Assert.Equal(1, Game.Find("LifeBar").transform.localScale.x);
 		Assert.Equal(Game.Manager.fuel / 100, Game.Find("FuelBar").transform.localScale.x, 2);
