@@ -214,9 +214,9 @@ public class GamePlayState : GameState {
 				}
 				
 			}
-			else
+			else if(!ship.leftRotating && !ship.rightRotating)
 			{
-				// Any seat without an oar stops the ship's rowing animation.
+				// A seat without an oar stops the ship's rowing animation, unless the other player rows.
 				ship.mesh.animation.Stop();
 			}
 
