@@ -58,7 +58,8 @@ public class TurretSpear : MonoBehaviour {
 			// removed one frame after it comes within about 0.32 units (squared distance 0.1) of
 			// the turret end.
 			if (dir.sqrMagnitude < 0.1f) {
-				Destroy(spear.gameObject);
+				if (spear)
+					Destroy(spear.gameObject);
 				Destroy(barrel.gameObject);
 				GameManager.instance.fuel += GameManager.instance.refuelAmmount;
 			}
