@@ -78,9 +78,9 @@ public class TurretSpear : MonoBehaviour {
 	public void shoot() {
 		Vector3 dir =  (turretEnd.position - turretObject.position).normalized;
 
-		GameObject ball = GameObject.Instantiate (spearPrefab, turretEnd.position, spearPrefab.transform.rotation) as GameObject;
+		GameObject spearObject = GameObject.Instantiate (spearPrefab, turretEnd.position, spearPrefab.transform.rotation) as GameObject;
 
-		spear = ball.GetComponent<Spear>();
+		spear = spearObject.GetComponent<Spear>();
 
 		spear.direction = dir * GameManager.instance.spearSpeed;
 		// The vertical component is replaced outright, so the aim's own height is discarded and
